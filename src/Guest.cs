@@ -166,7 +166,7 @@ public class Guest : MonoBehaviour
 
             case GuestState.Staying:
                 DialogueManager.Instance.ShowDialogue(guestName, $"Excuse me, can i have a {currentRequestedItem} please?");
-                HandleRequest();
+                if (FrontDeskManager.Instance != null) FrontDeskManager.Instance.FulfillGuestRequest(this);
                 break;
         }
     }
@@ -228,7 +228,8 @@ public class Guest : MonoBehaviour
     }
 
 
-    // Runs when player clicks an item for a Staying guest
+    // The older route for a Staying guest; the click goes to FrontDeskManager.FulfillGuestRequest,
+    // which also charges soul for a possessed item and checks the quota.
     private void HandleRequest()
     {
         // Check if player's inventory contains the correct item

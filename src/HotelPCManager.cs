@@ -99,11 +99,10 @@ public class HotelPCManager : MonoBehaviour
     {
         if (suppliesCountText == null) return;
 
-        // These counts are fixed locals, so the panel always shows 5 of each whatever is actually
-        // in stock.
-        int towelStock = 5; 
-        int soapStock = 5;
-        int pillowStock = 5;
+        // Without a SupplyManager the panel shows 0 of each.
+        int towelStock = SupplyManager.Instance != null ? SupplyManager.Instance.GetStock("Towel") : 0;
+        int soapStock = SupplyManager.Instance != null ? SupplyManager.Instance.GetStock("Soap") : 0;
+        int pillowStock = SupplyManager.Instance != null ? SupplyManager.Instance.GetStock("Pillow") : 0;
 
         suppliesCountText.text = $"<b>SUPPLY STOCK:</b>\n" +
                                  $"• Towels: {towelStock}\n" +

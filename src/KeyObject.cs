@@ -31,7 +31,7 @@ public class KeyObject : MonoBehaviour
         {
             PlayerInventory.Instance.ClearHand();
             isHangingOnRack = true;
-            gameObject.SetActive(true);
+            UpdateVisuals();
             if (AudioManager.Instance != null) AudioManager.Instance.PlaySFX(returnKeySound, 1f);
             Debug.Log("Returned key #" + roomNumber + " to the rack.");
         }
@@ -39,8 +39,8 @@ public class KeyObject : MonoBehaviour
         {
             PlayerInventory.Instance.PickUpKey(roomNumber);
             isHangingOnRack = false;
-            // Deactivating the object hides it and also removes its collider from later raycasts.
-            gameObject.SetActive(false);
+            // Only the renderer is hidden, so the key's place can still be clicked to put it back.
+            UpdateVisuals();
             if (AudioManager.Instance != null) AudioManager.Instance.PlaySFX(takeKeySound, 1f);
             Debug.Log("Took key #" + roomNumber + " from the rack.");
         }

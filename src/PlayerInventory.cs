@@ -31,9 +31,6 @@ public class PlayerInventory : MonoBehaviour
     public void PickUpKey(int roomNumber)
     {
         heldKeyRoomNumber = roomNumber;
-        // This deactivates the inventory's own GameObject, so its components stop updating after
-        // any key pickup.
-        gameObject.SetActive(false);
         Debug.Log($"Picked up key for Room {roomNumber}");
     }
 

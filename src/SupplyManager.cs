@@ -33,6 +33,12 @@ public class SupplyManager : MonoBehaviour
         }
     }
 
+    public int GetStock(string itemName)
+    {
+        SupplySlot slot = FindSlot(itemName);
+        return slot != null ? slot.currentStock : 0;
+    }
+
     public bool TakeSupply(string itemName, GameObject visualObject, out bool wasPossessed)
     {
         wasPossessed = false;
