@@ -99,10 +99,11 @@ public class HotelPCManager : MonoBehaviour
     {
         if (suppliesCountText == null) return;
 
-        // Without a SupplyManager the panel shows 0 of each.
-        int towelStock = SupplyManager.Instance != null ? SupplyManager.Instance.GetStock("Towel") : 0;
-        int soapStock = SupplyManager.Instance != null ? SupplyManager.Instance.GetStock("Soap") : 0;
-        int pillowStock = SupplyManager.Instance != null ? SupplyManager.Instance.GetStock("Pillow") : 0;
+        // When SupplyManager is missing the panel keeps whatever text it had before.
+        if (SupplyManager.Instance == null) return;
+        int towelStock = SupplyManager.Instance.GetStock("Towel");
+        int soapStock = SupplyManager.Instance.GetStock("Soap");
+        int pillowStock = SupplyManager.Instance.GetStock("Pillow");
 
         suppliesCountText.text = $"<b>SUPPLY STOCK:</b>\n" +
                                  $"• Towels: {towelStock}\n" +

@@ -70,13 +70,13 @@ namespace UnityEngine
         private static IEnumerable<MonoBehaviour> Live() =>
             objects.ToList().SelectMany(go => go.components.OfType<MonoBehaviour>().ToList()).Where(b => b.enabled && b.gameObject.live);
 
-        internal static IEnumerable<Collider> Colliders() =>
+        internal static List<Collider> Colliders() =>
             objects.Where(go => go.live).SelectMany(go => go.components.OfType<Collider>()).ToList();
 
         // A trigger tells the behaviours on its object when another collider starts or stops overlapping it.
         private static void Triggers()
         {
-            var colliders = Colliders().ToList();
+            List<Collider> colliders = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             foreach (Collider t in colliders.Where(c => c.isTrigger))
                 foreach (Collider c in colliders)
