@@ -101,14 +101,17 @@ namespace UnityEngine
                 bool wake = on && !go.awake;
                 go.awake |= on;
                 go.live = on;
-                foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
-                {
-                    if (wake) Send(b, "Awake");
-                    if (b.enabled) Send(b, on ? "OnEnable" : "OnDisable");
-                    if (!on) b.coroutines.Clear();
-                }
+                foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()) Switch(b, wake, on);
             }
             foreach (Transform child in go.transform.children.ToList()) Refresh(child.gameObject);
+        }
+
+        /// <summary>Awake (when waking), then OnEnable or OnDisable; switching off also stops the coroutines.</summary>
+        internal static void Switch(MonoBehaviour b, bool wake, bool on)
+        {
+            if (wake) Send(b, "Awake");
+            if (b.enabled) Send(b, on ? "OnEnable" : "OnDisable");
+            if (!on) b.coroutines.Clear();
         }
 
         internal static void Resume(MonoBehaviour b, Coroutine c)

@@ -98,11 +98,7 @@ namespace UnityEngine
         {
             var c = new T { gameObject = this };
             components.Add(c);
-            if (live && c is MonoBehaviour b)
-            {
-                Engine.Send(b, "Awake");
-                if (b.enabled) Engine.Send(b, "OnEnable");
-            }
+            if (live && c is MonoBehaviour b) Engine.Switch(b, true, true);
             return c;
         }
 
