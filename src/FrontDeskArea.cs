@@ -28,8 +28,6 @@ public class FrontDeskArea : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             isPlayerInside = false;
-            // ExitFixedMode leaves isFixedMode true, so the next E press inside the area runs the
-            // exit branch of the toggle again instead of entering fixed mode.
             if (isFixedMode) ExitFixedMode();
         }
     }
@@ -69,6 +67,7 @@ public class FrontDeskArea : MonoBehaviour
     {
         // deskFixedCamera is used without a null check here and in the toggle, so it must be
         // assigned.
+        isFixedMode = false;
         deskFixedCamera.gameObject.SetActive(false);
         if (playerCamera != null) playerCamera.SetActive(true);
 

@@ -76,6 +76,7 @@ public class KeyRackArea : MonoBehaviour
     private void ExitFixedMode()
     {
         // rackFixedCamera must be assigned; only the player references are null-checked.
+        isFixedMode = false;
         rackFixedCamera.gameObject.SetActive(false);
         if (playerCamera != null) playerCamera.SetActive(true);
         if (playerInput != null) playerInput.ActivateInput();

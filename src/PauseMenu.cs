@@ -9,6 +9,7 @@ public class PauseMenu : MonoBehaviour
 {
     public static bool IsPaused { get; private set; }
     public GameObject container;
+    private float timeScaleBeforePause = 1f;
 
     void Update()
     {
@@ -25,6 +26,7 @@ public class PauseMenu : MonoBehaviour
         StarterAssets.PauseState.IsPaused = true;
         container.SetActive(true);
         // timeScale 0 also halts the PC camera lerp, which is driven by Time.deltaTime.
+        timeScaleBeforePause = Time.timeScale;
         Time.timeScale = 0f; // Freezes the game engine physics & timers
 
         // Release the cursor so it appears on screen for clicking
@@ -37,7 +39,7 @@ public class PauseMenu : MonoBehaviour
         IsPaused = false;
         StarterAssets.PauseState.IsPaused = false;
         container.SetActive(false);
-        Time.timeScale = 1f; // Unfreezes physics/time
+        Time.timeScale = timeScaleBeforePause; // Unfreezes physics/time, unless the game was already over
 
         // Lock the cursor back to the center of the screen & hide it for FPS navigation
         Cursor.lockState = CursorLockMode.Locked;

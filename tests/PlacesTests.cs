@@ -156,7 +156,9 @@ public class PlacesTests
             Do($"walk {place}", "key E");
             GameObject.Find("Player").transform.position = Scenes.Places["Lobby"];
             Do("wait 0.1");
-            Assert.True(Shown("Player Camera") && Walking && InputOn);
+            Assert.True(Shown("Player Camera") && Walking && InputOn && Cursor.lockState == CursorLockMode.Locked);
+            Do($"walk {place}", "key E");
+            Assert.False(Shown("Player Camera"));
         }
     }
 }

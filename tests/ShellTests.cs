@@ -86,6 +86,10 @@ public class ShellTests
         Do("key Escape", "button Resume");
         Assert.Equal((1f, false), (Time.timeScale, PauseState.IsPaused));
 
+        SoulManager.Instance.DeductSoul(100f);
+        Do("key Escape", "key Escape");
+        Assert.Equal(0f, Time.timeScale);
+
         Do("key Escape", "button Main Menu");
         Assert.True(Shown("Play"));
         Assert.Equal((1f, false), (Time.timeScale, PauseState.IsPaused));
